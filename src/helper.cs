@@ -47,7 +47,7 @@ namespace WindowsFormsApplication1
                         "\n  Parameter three is a hero unit that is required to be in the fleet to set off the trigger.\n  " +
                         "Parameter four requires the specific hero unit to be in orbit when something enters the" +
                         "\n system to trigger.\n","Planet\n","Filter\n","Entering Ship\n","Orbiting Ship\n"},
-                new ArrayList {"STORY_CONTRUCT\n","Triggers when a specific object or objects are constructed by the player/AI.\n",
+                new ArrayList {"STORY_CONSTRUCT\n","Triggers when a specific object or objects are constructed by the player/AI.\n",
                         "Object Name\n","Number To Construct\n","Filter\n"}, 
                 new ArrayList {"STORY_DEPLOY\n","Triggers when the specified hero is dragged (deployed) to the ground in" +
                         "\n galactic mode.\n  Works for major and minor heroes.\n This trigger requires that the hero object, not the hero team object," +
@@ -57,7 +57,7 @@ namespace WindowsFormsApplication1
                         "\n (such as by closing the dialog box that plays the speech event).\n","Speech Event\n"},
                 new ArrayList {"STORY_FLEET_BOUNCED\n","Triggers when a fleet attempts to stop on a planet\n " +
                         "that has been restricted by use of the SET_PLANET_RESTRICTED reward.\n " +
-                        " Does not fire if the fleet is only passing through.","Planet Name\n"}, 
+                        " Does not fire if the fleet is only passing through.\n","Planet Name\n"}, 
                 new ArrayList {"STORY_DESTROY\n","Triggers when a specified object or objects\n are destroyed in " +
                         "galactic mode.\n ","Object Name\n","Planet Name\n","Number to Destroy\n","Destroyer\n"},
                 new ArrayList {"STORY_TACTICAL_DESTROY\n","Triggers when the specified number of objects are destroyed\n in a tactical battle.\n"

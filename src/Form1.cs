@@ -1,0 +1,274 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace WindowsFormsApplication1
+{
+    /// <summary>
+    /// Main window. It shows the open story script as a tree, one root node per event with one
+    /// child per element, and adds events, prerequisites and story flags to it.
+    /// </summary>
+    public class Form1 : Form
+    {
+        public TreeView treeView1;
+        public ComboBox ev_types_box;
+        public ComboBox re_types_box;
+        public Button add_event;
+        public ContextMenuStrip prereq_branch_menu;
+        TextBox event_name_box;
+        Button open_file;
+        Button save_file;
+        Button show_help;
+        ContextMenuStrip event_branch_menu;
+        ContextMenuStrip param_branch_menu;
+        ToolStripMenuItem add_prereq_item;
+        ToolStripMenuItem change_prereq_item;
+        ToolStripMenuItem remove_prereq_item;
+        ToolStripMenuItem story_flags_item;
+
+        /// <summary>
+        /// Read by Form4: its title decides the picker's mode ("Prereqs" or "Flags").
+        /// </summary>
+        public string form4_title;
+        /// <summary>
+        /// The flags Form4 lists in flag mode.
+        /// </summary>
+        public ArrayList story_flags = new ArrayList();
+        /// <summary>
+        /// The node last clicked. Form4 adds a Prereq under it, or overwrites its text.
+        /// </summary>
+        public TreeNode selectedNode;
+
+        private System.ComponentModel.IContainer components = null;
+
+        public Form1()
+        {
+            InitializeComponent();
+            // The designer cannot pick an item, so both type boxes start on their first one here.
+            ev_types_box.SelectedIndex = 0;
+            re_types_box.SelectedIndex = 0;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.treeView1 = new System.Windows.Forms.TreeView();
+            this.event_name_box = new System.Windows.Forms.TextBox();
+            this.ev_types_box = new System.Windows.Forms.ComboBox();
+            this.re_types_box = new System.Windows.Forms.ComboBox();
+            this.add_event = new System.Windows.Forms.Button();
+            this.open_file = new System.Windows.Forms.Button();
+            this.save_file = new System.Windows.Forms.Button();
+            this.show_help = new System.Windows.Forms.Button();
+            this.event_branch_menu = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.prereq_branch_menu = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.param_branch_menu = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.add_prereq_item = new System.Windows.Forms.ToolStripMenuItem();
+            this.change_prereq_item = new System.Windows.Forms.ToolStripMenuItem();
+            this.remove_prereq_item = new System.Windows.Forms.ToolStripMenuItem();
+            this.story_flags_item = new System.Windows.Forms.ToolStripMenuItem();
+            this.event_branch_menu.SuspendLayout();
+            this.prereq_branch_menu.SuspendLayout();
+            this.param_branch_menu.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // treeView1
+            // 
+            this.treeView1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.treeView1.LabelEdit = true;
+            this.treeView1.Location = new System.Drawing.Point(12, 12);
+            this.treeView1.Name = "treeView1";
+            this.treeView1.ShowNodeToolTips = true;
+            this.treeView1.Size = new System.Drawing.Size(480, 611);
+            this.treeView1.TabIndex = 0;
+            // 
+            // event_name_box
+            // 
+            this.event_name_box.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.event_name_box.Location = new System.Drawing.Point(510, 12);
+            this.event_name_box.Name = "event_name_box";
+            this.event_name_box.Size = new System.Drawing.Size(240, 20);
+            this.event_name_box.TabIndex = 1;
+            // 
+            // ev_types_box
+            // 
+            this.ev_types_box.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.ev_types_box.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.ev_types_box.FormattingEnabled = true;
+            this.ev_types_box.Items.AddRange(new object[] {
+            "STORY_TRIGGER",
+            "STORY_CONQUER",
+            "STORY_ELAPSED",
+            "STORY_ENTER",
+            "STORY_CONSTRUCT",
+            "STORY_DEPLOY",
+            "STORY_SPEECH_DONE",
+            "STORY_FLEET_BOUNCED",
+            "STORY_DESTROY",
+            "STORY_TACTICAL_DESTROY",
+            "STORY_LAND_TACTICAL",
+            "STORY_SPACE_TACTICAL",
+            "STORY_UNIT_PROXIMITY",
+            "STORY_FLAG",
+            "STORY_VICTORY",
+            "STORY_TECH_LEVEL"});
+            this.ev_types_box.Location = new System.Drawing.Point(510, 42);
+            this.ev_types_box.Name = "ev_types_box";
+            this.ev_types_box.Size = new System.Drawing.Size(240, 21);
+            this.ev_types_box.TabIndex = 2;
+            // 
+            // re_types_box
+            // 
+            this.re_types_box.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.re_types_box.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.re_types_box.FormattingEnabled = true;
+            this.re_types_box.Items.AddRange(new object[] {
+            "MULTIMEDIA",
+            "CREDITS",
+            "UNIQUE_UNIT",
+            "ADD_OBJECTIVE",
+            "REMOVE_OBJECTIVE",
+            "BUILDABLE_UNIT",
+            "LOCK_UNIT",
+            "STOP_COMMANDBAR_MOVIE",
+            "SPAWN_HERO",
+            "REMOVE_UNIT",
+            "FLASH_FLEET_WITH_UNIT",
+            "HIDE_TUTORIAL_CURSOR",
+            "SCREEN_TEXT",
+            "SET_PLANET_RESTRICTED",
+            "SET_FLAG",
+            "INCREMENT_FLAG",
+            "ENABLE_VICTORY",
+            "VICTORY",
+            "LINK_TACTICAL"});
+            this.re_types_box.Location = new System.Drawing.Point(510, 73);
+            this.re_types_box.Name = "re_types_box";
+            this.re_types_box.Size = new System.Drawing.Size(240, 21);
+            this.re_types_box.TabIndex = 3;
+            // 
+            // add_event
+            // 
+            this.add_event.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.add_event.Location = new System.Drawing.Point(510, 106);
+            this.add_event.Name = "add_event";
+            this.add_event.Size = new System.Drawing.Size(144, 36);
+            this.add_event.TabIndex = 4;
+            this.add_event.Text = "Add Event";
+            this.add_event.UseVisualStyleBackColor = true;
+            // 
+            // open_file
+            // 
+            this.open_file.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.open_file.Location = new System.Drawing.Point(510, 170);
+            this.open_file.Name = "open_file";
+            this.open_file.Size = new System.Drawing.Size(144, 36);
+            this.open_file.TabIndex = 5;
+            this.open_file.Text = "Open";
+            this.open_file.UseVisualStyleBackColor = true;
+            // 
+            // save_file
+            // 
+            this.save_file.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.save_file.Location = new System.Drawing.Point(510, 216);
+            this.save_file.Name = "save_file";
+            this.save_file.Size = new System.Drawing.Size(144, 36);
+            this.save_file.TabIndex = 6;
+            this.save_file.Text = "Save";
+            this.save_file.UseVisualStyleBackColor = true;
+            // 
+            // show_help
+            // 
+            this.show_help.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.show_help.Location = new System.Drawing.Point(510, 280);
+            this.show_help.Name = "show_help";
+            this.show_help.Size = new System.Drawing.Size(144, 36);
+            this.show_help.TabIndex = 7;
+            this.show_help.Text = "Help";
+            this.show_help.UseVisualStyleBackColor = true;
+            this.show_help.Click += new System.EventHandler(this.show_help_Click);
+            // 
+            // event_branch_menu
+            // 
+            this.event_branch_menu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.add_prereq_item});
+            this.event_branch_menu.Name = "event_branch_menu";
+            // 
+            // add_prereq_item
+            // 
+            this.add_prereq_item.Name = "add_prereq_item";
+            this.add_prereq_item.Text = "Add Prereq";
+            // 
+            // prereq_branch_menu
+            // 
+            this.prereq_branch_menu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.change_prereq_item,
+            this.remove_prereq_item});
+            this.prereq_branch_menu.Name = "prereq_branch_menu";
+            // 
+            // change_prereq_item
+            // 
+            this.change_prereq_item.Name = "change_prereq_item";
+            this.change_prereq_item.Text = "Change Prereq";
+            // 
+            // remove_prereq_item
+            // 
+            this.remove_prereq_item.Name = "remove_prereq_item";
+            this.remove_prereq_item.Text = "Remove Prereq";
+            // 
+            // param_branch_menu
+            // 
+            this.param_branch_menu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.story_flags_item});
+            this.param_branch_menu.Name = "param_branch_menu";
+            // 
+            // story_flags_item
+            // 
+            this.story_flags_item.Name = "story_flags_item";
+            this.story_flags_item.Text = "Story Flags";
+            // 
+            // Form1
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(764, 635);
+            this.Controls.Add(this.show_help);
+            this.Controls.Add(this.save_file);
+            this.Controls.Add(this.open_file);
+            this.Controls.Add(this.add_event);
+            this.Controls.Add(this.re_types_box);
+            this.Controls.Add(this.ev_types_box);
+            this.Controls.Add(this.event_name_box);
+            this.Controls.Add(this.treeView1);
+            this.Name = "Form1";
+            this.Text = "Story Editor";
+            this.event_branch_menu.ResumeLayout(false);
+            this.prereq_branch_menu.ResumeLayout(false);
+            this.param_branch_menu.ResumeLayout(false);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        /// <summary>
+        /// Opens the help window, whose dropdowns share this window's type lists.
+        /// </summary>
+        private void show_help_Click(object sender, EventArgs e)
+        {
+            new helper(this).Show();
+        }
+    }
+}
