@@ -2,7 +2,10 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
+using System.Xml;
+using WindowsFormsApplication1.Properties;
 
 namespace WindowsFormsApplication1
 {
@@ -40,6 +43,10 @@ namespace WindowsFormsApplication1
         /// The node last clicked. Form4 adds a Prereq under it, or overwrites its text.
         /// </summary>
         public TreeNode selectedNode;
+        /// <summary>
+        /// The script last opened, whose name Save proposes.
+        /// </summary>
+        string script_file = string.Empty;
 
         private System.ComponentModel.IContainer components = null;
 
@@ -179,6 +186,7 @@ namespace WindowsFormsApplication1
             this.open_file.TabIndex = 5;
             this.open_file.Text = "Open";
             this.open_file.UseVisualStyleBackColor = true;
+            this.open_file.Click += new System.EventHandler(this.open_file_Click);
             // 
             // save_file
             // 
@@ -189,6 +197,7 @@ namespace WindowsFormsApplication1
             this.save_file.TabIndex = 6;
             this.save_file.Text = "Save";
             this.save_file.UseVisualStyleBackColor = true;
+            this.save_file.Click += new System.EventHandler(this.save_file_Click);
             // 
             // show_help
             // 
@@ -269,6 +278,117 @@ namespace WindowsFormsApplication1
         private void show_help_Click(object sender, EventArgs e)
         {
             new helper(this).Show();
+        }
+
+        /// <summary>
+        /// Adds a root node for one event. Its children are added with add_child.
+        /// </summary>
+        TreeNode add_event_node(string name)
+        {
+            TreeNode event_node = treeView1.Nodes.Add(name);
+            event_node.ToolTipText = "Event";
+            event_node.ContextMenuStrip = event_branch_menu;
+            return event_node;
+        }
+
+        /// <summary>
+        /// Adds one element of an event as a child node: the text is the element's text, and the
+        /// tooltip is its tag. A Prereq gets what Form4 gives a new one.
+        /// </summary>
+        TreeNode add_child(TreeNode event_node, string tag, string text)
+        {
+            TreeNode node = event_node.Nodes.Add(text);
+            node.ToolTipText = tag;
+            if (tag == "Prereq")
+            {
+                node.ContextMenuStrip = prereq_branch_menu;
+                node.SelectedImageIndex = 3;
+            }
+            else
+                node.ContextMenuStrip = param_branch_menu;
+            return node;
+        }
+
+        /// <summary>
+        /// Replaces the tree with the events of a story script. A file that is not XML, or whose
+        /// root is not Story, throws before the tree is touched.
+        /// </summary>
+        public void load_script(string file)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(file);
+            if (doc.DocumentElement.Name != "Story")
+                throw new XmlException(file + " is not a story script: its root element is " + doc.DocumentElement.Name + ", not Story.");
+            treeView1.Nodes.Clear();
+            foreach (XmlElement ev in doc.DocumentElement.SelectNodes("Event"))
+            {
+                TreeNode event_node = add_event_node(ev.GetAttribute("Name"));
+                foreach (XmlElement element in ev.SelectNodes("*"))
+                    add_child(event_node, element.Name, element.InnerText);
+            }
+            script_file = file;
+        }
+
+        /// <summary>
+        /// Writes the tree back as a story script, tab-indented: each root node an Event, each
+        /// child an element named by its tooltip.
+        /// </summary>
+        public void save_script(string file)
+        {
+            XmlWriterSettings settings = new XmlWriterSettings();
+            settings.Indent = true;
+            settings.IndentChars = "\t";
+            using (XmlWriter writer = XmlWriter.Create(file, settings))
+            {
+                writer.WriteStartDocument();
+                writer.WriteStartElement("Story");
+                foreach (TreeNode event_node in treeView1.Nodes)
+                {
+                    writer.WriteStartElement("Event");
+                    writer.WriteAttributeString("Name", event_node.Text);
+                    foreach (TreeNode node in event_node.Nodes)
+                        writer.WriteElementString(node.ToolTipText, node.Text);
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndDocument();
+            }
+            script_file = file;
+        }
+
+        /// <summary>
+        /// Opens a script, starting in the folder of the last one; the folder picked is kept for
+        /// next time.
+        /// </summary>
+        private void open_file_Click(object sender, EventArgs e)
+        {
+            OpenFileDialog dialog = new OpenFileDialog();
+            dialog.Filter = "Story scripts (*.xml)|*.xml";
+            dialog.InitialDirectory = Settings.Default.SourceFolder;
+            if (dialog.ShowDialog() != DialogResult.OK)
+                return;
+            Settings.Default.SourceFolder = Path.GetDirectoryName(dialog.FileName);
+            Settings.Default.Save();
+            try
+            {
+                load_script(dialog.FileName);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Open");
+            }
+        }
+
+        /// <summary>
+        /// Saves the tree, proposing the open script's name in the scripts' folder.
+        /// </summary>
+        private void save_file_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog dialog = new SaveFileDialog();
+            dialog.Filter = "Story scripts (*.xml)|*.xml";
+            dialog.InitialDirectory = Settings.Default.SourceFolder;
+            dialog.FileName = Path.GetFileName(script_file);
+            if (dialog.ShowDialog() == DialogResult.OK)
+                save_script(dialog.FileName);
         }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using System.Windows.Forms;
 using WindowsFormsApplication1;
 using Xunit;
@@ -16,16 +18,66 @@ namespace WindowsFormsApplication1.Tests
     public class Form1Tests : IDisposable
     {
         Form1 form1 = new Form1();
+        string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        const string script = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<Story>
+	<Event Name=""Intro"">
+		<Event_Type>STORY_ELAPSED</Event_Type>
+		<Event_Param1>5</Event_Param1>
+		<Reward_Type>SET_FLAG</Reward_Type>
+		<Reward_Param1>INTRO_DONE</Reward_Param1>
+		<Reward_Param2>1</Reward_Param2>
+	</Event>
+	<Event Name=""Second"">
+		<Event_Type>STORY_TRIGGER</Event_Type>
+		<Reward_Type>CREDITS</Reward_Type>
+		<Reward_Param1>500</Reward_Param1>
+		<Branch>Tutorial</Branch>
+		<Prereq>Intro Third</Prereq>
+		<Prereq>Third</Prereq>
+	</Event>
+	<Event Name=""Third"">
+		<Event_Type>STORY_FLAG</Event_Type>
+		<Event_Param1>INTRO_DONE</Event_Param1>
+		<Reward_Type>SET_FLAG</Reward_Type>
+		<Reward_Param1>THIRD_DONE</Reward_Param1>
+	</Event>
+</Story>";
 
         public Form1Tests()
         {
             form1.Show();
+            Directory.CreateDirectory(folder);
         }
 
         public void Dispose()
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 form.Close();
+            Directory.Delete(folder, true);
+        }
+
+        string write_file(string name, string text)
+        {
+            string file = Path.Combine(folder, name);
+            File.WriteAllText(file, text);
+            return file;
+        }
+
+        /// <summary>
+        /// One line an element: the event's name, then the element's tag and text.
+        /// </summary>
+        static string[] tree_lines(TreeView tree)
+        {
+            return tree.Nodes.Cast<TreeNode>().SelectMany(event_node => event_node.Nodes.Cast<TreeNode>()
+                .Select(node => event_node.Text + " " + node.ToolTipText + "=" + node.Text)).ToArray();
+        }
+
+        static string[] file_lines(string file)
+        {
+            return XDocument.Load(file).Root.Elements("Event").SelectMany(ev => ev.Elements()
+                .Select(element => (string)ev.Attribute("Name") + " " + element.Name + "=" + element.Value)).ToArray();
         }
 
         static T find<T>(Control parent, string name) where T : Control
@@ -60,6 +112,31 @@ namespace WindowsFormsApplication1.Tests
             Assert.Equal(-1, events.SelectedIndex);
             Assert.StartsWith("Reward Type Name: SET_FLAG\nExplanation: Creates", details.Text);
             Assert.EndsWith("\nReward_Param1: Flag Name\nReward_Param2: Flag Value\n", details.Text);
+        }
+
+        [Fact]
+        public void a_saved_script_loads_back_with_the_same_events_tags_and_texts()
+        {
+            string original = write_file("story.xml", script);
+            string saved = Path.Combine(folder, "saved.xml");
+
+            form1.load_script(original);
+            form1.save_script(saved);
+            form1.load_script(saved);
+
+            Assert.Equal(file_lines(original), tree_lines(form1.treeView1));
+            Assert.Equal(new[] { "Intro", "Second", "Third" }, form1.treeView1.Nodes.Cast<TreeNode>().Select(node => node.Text));
+        }
+
+        [Theory]
+        [InlineData("<?xml version=\"1.0\"?><Scenario><Event Name=\"X\"/></Scenario>")]
+        [InlineData("not a script")]
+        public void a_file_that_is_not_a_story_script_throws_and_keeps_the_tree(string text)
+        {
+            form1.load_script(write_file("story.xml", script));
+
+            Assert.ThrowsAny<Exception>(() => form1.load_script(write_file("other.xml", text)));
+            Assert.Equal(file_lines(Path.Combine(folder, "story.xml")), tree_lines(form1.treeView1));
         }
     }
 }
