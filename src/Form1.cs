@@ -176,6 +176,7 @@ namespace WindowsFormsApplication1
             this.add_event.TabIndex = 4;
             this.add_event.Text = "Add Event";
             this.add_event.UseVisualStyleBackColor = true;
+            this.add_event.Click += new System.EventHandler(this.add_event_Click);
             // 
             // open_file
             // 
@@ -307,6 +308,36 @@ namespace WindowsFormsApplication1
             else
                 node.ContextMenuStrip = param_branch_menu;
             return node;
+        }
+
+        /// <summary>
+        /// Adds a type node and one parameter node for each label that helper lists for the type,
+        /// the label without its trailing "\n" as the text. kind is "Event" or "Reward".
+        /// </summary>
+        void add_type_nodes(TreeNode event_node, string kind, ArrayList details)
+        {
+            add_child(event_node, kind + "_Type", ((string)details[0]).TrimEnd('\n'));
+            for (int j = 2; j < details.Count; j++)
+                add_child(event_node, kind + "_Param" + (j - 1).ToString(), ((string)details[j]).TrimEnd('\n'));
+        }
+
+        /// <summary>
+        /// Adds an event named in the name box, with the chosen event and reward types. An empty
+        /// name adds nothing and puts the focus back in the name box.
+        /// </summary>
+        private void add_event_Click(object sender, EventArgs e)
+        {
+            if (event_name_box.Text == string.Empty)
+            {
+                event_name_box.Focus();
+                return;
+            }
+            // helper holds the parameter labels of each type, in the type boxes' order.
+            helper details = new helper(this);
+            TreeNode event_node = add_event_node(event_name_box.Text);
+            add_type_nodes(event_node, "Event", (ArrayList)details.ev_details[ev_types_box.SelectedIndex]);
+            add_type_nodes(event_node, "Reward", (ArrayList)details.re_details[re_types_box.SelectedIndex]);
+            details.Dispose();
         }
 
         /// <summary>

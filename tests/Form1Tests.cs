@@ -138,5 +138,32 @@ namespace WindowsFormsApplication1.Tests
             Assert.ThrowsAny<Exception>(() => form1.load_script(write_file("other.xml", text)));
             Assert.Equal(file_lines(Path.Combine(folder, "story.xml")), tree_lines(form1.treeView1));
         }
+
+        [Fact]
+        public void add_event_adds_the_type_and_a_node_for_each_parameter_that_helper_lists()
+        {
+            find<TextBox>(form1, "event_name_box").Text = "Pay";
+            form1.ev_types_box.SelectedItem = "STORY_ELAPSED";
+            form1.re_types_box.SelectedItem = "CREDITS";
+            form1.add_event.PerformClick();
+            find<TextBox>(form1, "event_name_box").Text = "Next";
+            form1.ev_types_box.SelectedItem = "STORY_TRIGGER";
+            form1.add_event.PerformClick();
+
+            Assert.Equal(new[] {
+                "Pay Event_Type=STORY_ELAPSED", "Pay Event_Param1=Time in seconds",
+                "Pay Reward_Type=CREDITS", "Pay Reward_Param1=# of Credits",
+                "Next Event_Type=STORY_TRIGGER", "Next Reward_Type=CREDITS", "Next Reward_Param1=# of Credits" },
+                tree_lines(form1.treeView1));
+        }
+
+        [Fact]
+        public void add_event_with_an_empty_name_adds_nothing_and_focuses_the_name_box()
+        {
+            form1.add_event.PerformClick();
+
+            Assert.Empty(form1.treeView1.Nodes);
+            Assert.True(find<TextBox>(form1, "event_name_box").Focused);
+        }
     }
 }
