@@ -101,6 +101,7 @@ namespace WindowsFormsApplication1
             this.treeView1.ShowNodeToolTips = true;
             this.treeView1.Size = new System.Drawing.Size(480, 611);
             this.treeView1.TabIndex = 0;
+            this.treeView1.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.treeView1_NodeMouseClick);
             // 
             // event_name_box
             // 
@@ -221,6 +222,7 @@ namespace WindowsFormsApplication1
             // 
             this.add_prereq_item.Name = "add_prereq_item";
             this.add_prereq_item.Text = "Add Prereq";
+            this.add_prereq_item.Click += new System.EventHandler(this.pick_prereq_Click);
             // 
             // prereq_branch_menu
             // 
@@ -233,11 +235,13 @@ namespace WindowsFormsApplication1
             // 
             this.change_prereq_item.Name = "change_prereq_item";
             this.change_prereq_item.Text = "Change Prereq";
+            this.change_prereq_item.Click += new System.EventHandler(this.pick_prereq_Click);
             // 
             // remove_prereq_item
             // 
             this.remove_prereq_item.Name = "remove_prereq_item";
             this.remove_prereq_item.Text = "Remove Prereq";
+            this.remove_prereq_item.Click += new System.EventHandler(this.remove_prereq_item_Click);
             // 
             // param_branch_menu
             // 
@@ -279,6 +283,41 @@ namespace WindowsFormsApplication1
         private void show_help_Click(object sender, EventArgs e)
         {
             new helper(this).Show();
+        }
+
+        /// <summary>
+        /// Keeps selectedNode on the node last clicked with either button, so that a context
+        /// menu and Form4 work on the node it was opened over.
+        /// </summary>
+        private void treeView1_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            selectedNode = e.Node;
+        }
+
+        /// <summary>
+        /// Opens the picker modeless with the tree disabled; Form4 re-enables what is disabled
+        /// here when it closes.
+        /// </summary>
+        void open_picker(string title)
+        {
+            form4_title = title;
+            treeView1.Enabled = false;
+            if (title == "Flags")
+                add_event.Enabled = false;
+            new Form4(this).Show();
+        }
+
+        /// <summary>
+        /// Over an event, Form4 adds a Prereq child; over a Prereq, it overwrites the text.
+        /// </summary>
+        private void pick_prereq_Click(object sender, EventArgs e)
+        {
+            open_picker("Prereqs");
+        }
+
+        private void remove_prereq_item_Click(object sender, EventArgs e)
+        {
+            selectedNode.Remove();
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
 using System.Windows.Forms;
 using WindowsFormsApplication1;
@@ -63,6 +64,16 @@ namespace WindowsFormsApplication1.Tests
             string file = Path.Combine(folder, name);
             File.WriteAllText(file, text);
             return file;
+        }
+
+        /// <summary>
+        /// Right-clicks a node, as the tree reports it, then picks an item of its context menu.
+        /// </summary>
+        void choose(TreeNode node, string item)
+        {
+            typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(form1.treeView1, new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Right, 1, 0, 0) });
+            node.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(menu_item => menu_item.Text == item).PerformClick();
         }
 
         /// <summary>
@@ -164,6 +175,42 @@ namespace WindowsFormsApplication1.Tests
 
             Assert.Empty(form1.treeView1.Nodes);
             Assert.True(find<TextBox>(form1, "event_name_box").Focused);
+        }
+
+        [Fact]
+        public void prereqs_are_added_changed_and_removed_through_the_picker()
+        {
+            form1.load_script(write_file("story.xml", script));
+            TreeNode third = form1.treeView1.Nodes[2];
+
+            choose(third, "Add Prereq");
+            Assert.False(form1.treeView1.Enabled);
+            Form4 picker = open_form<Form4>();
+            ListBox events = find<ListBox>(picker, "listBox1");
+            events.ClearSelected();
+            events.SetSelected(0, true);
+            events.SetSelected(1, true);
+            find<Button>(picker, "button1").PerformClick();
+            TreeNode prereq = third.Nodes[third.Nodes.Count - 1];
+            Assert.Equal("Intro Second ", prereq.Text);
+            Assert.Equal("Prereq", prereq.ToolTipText);
+            Assert.True(form1.treeView1.Enabled);
+
+            choose(prereq, "Change Prereq");
+            events = find<ListBox>(open_form<Form4>(), "listBox1");
+            events.ClearSelected();
+            events.SetSelected(1, true);
+            find<Button>(open_form<Form4>(), "button1").PerformClick();
+            Assert.Equal("Second", prereq.Text);
+
+            choose(prereq, "Change Prereq");
+            find<Button>(open_form<Form4>(), "button2").PerformClick();
+            Assert.Equal("Second", prereq.Text);
+            Assert.True(form1.treeView1.Enabled);
+
+            TreeNode second = form1.treeView1.Nodes[1];
+            choose(second.Nodes[second.Nodes.Count - 1], "Remove Prereq");
+            Assert.Equal(new[] { "Intro Third" }, second.Nodes.Cast<TreeNode>().Where(node => node.ToolTipText == "Prereq").Select(node => node.Text));
         }
     }
 }
