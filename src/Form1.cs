@@ -253,6 +253,7 @@ namespace WindowsFormsApplication1
             // 
             this.story_flags_item.Name = "story_flags_item";
             this.story_flags_item.Text = "Story Flags";
+            this.story_flags_item.Click += new System.EventHandler(this.story_flags_item_Click);
             // 
             // Form1
             // 
@@ -318,6 +319,30 @@ namespace WindowsFormsApplication1
         private void remove_prereq_item_Click(object sender, EventArgs e)
         {
             selectedNode.Remove();
+        }
+
+        /// <summary>
+        /// Lists the flags the script sets, the Reward_Param1 of each SET_FLAG event, each once in
+        /// tree order, and opens the picker in flag mode over the parameter.
+        /// </summary>
+        private void story_flags_item_Click(object sender, EventArgs e)
+        {
+            story_flags.Clear();
+            foreach (TreeNode event_node in treeView1.Nodes)
+            {
+                string reward_type = string.Empty;
+                string flag = null;
+                foreach (TreeNode node in event_node.Nodes)
+                {
+                    if (node.ToolTipText == "Reward_Type")
+                        reward_type = node.Text;
+                    else if (node.ToolTipText == "Reward_Param1")
+                        flag = node.Text;
+                }
+                if (reward_type == "SET_FLAG" && flag != null && !story_flags.Contains(flag))
+                    story_flags.Add(flag);
+            }
+            open_picker("Flags");
         }
 
         /// <summary>

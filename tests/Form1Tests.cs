@@ -212,5 +212,27 @@ namespace WindowsFormsApplication1.Tests
             choose(second.Nodes[second.Nodes.Count - 1], "Remove Prereq");
             Assert.Equal(new[] { "Intro Third" }, second.Nodes.Cast<TreeNode>().Where(node => node.ToolTipText == "Prereq").Select(node => node.Text));
         }
+
+        [Fact]
+        public void story_flags_lists_each_flag_the_script_sets_once_and_writes_the_pick()
+        {
+            form1.load_script(write_file("story.xml", script.Replace("<Reward_Type>CREDITS</Reward_Type>\n\t\t<Reward_Param1>500",
+                "<Reward_Type>SET_FLAG</Reward_Type>\n\t\t<Reward_Param1>INTRO_DONE")));
+            TreeNode flag_param = form1.treeView1.Nodes[2].Nodes[1];
+
+            choose(flag_param, "Story Flags");
+            Assert.False(form1.add_event.Enabled);
+            ListBox flags = find<ListBox>(open_form<Form4>(), "listBox1");
+            Assert.Equal(new[] { "INTRO_DONE", "THIRD_DONE" }, flags.Items.Cast<string>());
+            flags.SelectedIndex = 1;
+            find<Button>(open_form<Form4>(), "button1").PerformClick();
+            Assert.Equal("THIRD_DONE", flag_param.Text);
+            Assert.True(form1.treeView1.Enabled && form1.add_event.Enabled);
+
+            choose(flag_param, "Story Flags");
+            find<Button>(open_form<Form4>(), "button2").PerformClick();
+            Assert.Equal("THIRD_DONE", flag_param.Text);
+            Assert.True(form1.treeView1.Enabled && form1.add_event.Enabled);
+        }
     }
 }
