@@ -360,7 +360,7 @@ namespace WindowsFormsApplication1
         /// Adds one element of an event as a child node: the text is the element's text, and the
         /// tooltip is its tag. A Prereq gets what Form4 gives a new one.
         /// </summary>
-        TreeNode add_child(TreeNode event_node, string tag, string text)
+        void add_child(TreeNode event_node, string tag, string text)
         {
             TreeNode node = event_node.Nodes.Add(text);
             node.ToolTipText = tag;
@@ -371,7 +371,6 @@ namespace WindowsFormsApplication1
             }
             else
                 node.ContextMenuStrip = param_branch_menu;
-            return node;
         }
 
         /// <summary>
