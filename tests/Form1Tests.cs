@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
 using System.Windows.Forms;
-using WindowsFormsApplication1;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
