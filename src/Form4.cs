@@ -122,7 +122,8 @@ namespace WindowsFormsApplication1
         private void button1_Click(object sender, EventArgs e)
         {
             form1.treeView1.Enabled = true;
-            if (this.Text != "Flags")
+            // An empty selection leaves the tree unchanged in prerequisite mode too.
+            if (this.Text != "Flags" && listBox1.SelectedItem != null)
             {
                 string s = string.Empty;
                 // Several prerequisites are joined with a trailing space after each. For example,
@@ -146,7 +147,7 @@ namespace WindowsFormsApplication1
                 else
                     form1.selectedNode.Text = s;
             }
-            else
+            else if (this.Text == "Flags")
             {
                 // In flag mode, an empty selection leaves the node text unchanged.
                 if (listBox1.SelectedItem != null)

@@ -207,6 +207,12 @@ namespace WindowsFormsApplication1.Tests
             Assert.Equal("Second", prereq.Text);
             Assert.True(form1.treeView1.Enabled);
 
+            choose(prereq, "Change Prereq");
+            find<ListBox>(open_form<Form4>(), "listBox1").ClearSelected();
+            find<Button>(open_form<Form4>(), "button1").PerformClick();
+            Assert.Equal("Second", prereq.Text);
+            Assert.True(form1.treeView1.Enabled);
+
             TreeNode second = form1.treeView1.Nodes[1];
             choose(second.Nodes[second.Nodes.Count - 1], "Remove Prereq");
             Assert.Equal(new[] { "Intro Third" }, second.Nodes.Cast<TreeNode>().Where(node => node.ToolTipText == "Prereq").Select(node => node.Text));
