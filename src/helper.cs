@@ -267,26 +267,25 @@ namespace WindowsFormsApplication1
             if (sender == comboBox1)
             {
                 i = comboBox1.SelectedIndex;
-                ArrayList ar = new ArrayList();
                 if (comboBox1.SelectedIndex != -1)
                 {
                     // Setting the other box to -1 raises this handler again for that box. The -1
                     // guard makes that nested call only clear the label, and the text is rebuilt
                     // afterwards.
                     comboBox2.SelectedIndex = -1;
-                    ar = (ArrayList)ev_details[i];
+                    ArrayList details = (ArrayList)ev_details[i];
                     // Parameters are numbered from 1. For example, j = 2 prints "Event_Param1", so
                     // an entry with five strings lists three parameters.
-                    for (int j = 0; j < ar.Count; j++)
+                    for (int j = 0; j < details.Count; j++)
                     {
                         // Every stored string ends in "\n", so the parts are concatenated without
                         // adding separators.
                         if (j == 0)
-                            label1.Text = label1.Text+"Event Type Name: "+ar[0] ;
+                            label1.Text = label1.Text+"Event Type Name: "+details[0] ;
                         else if (j == 1)
-                            label1.Text = label1.Text+ "Explanation: " +ar[j];
+                            label1.Text = label1.Text+ "Explanation: " +details[j];
                         else if (j > 1)
-                            label1.Text = label1.Text + "Event_Param" + (j - 1).ToString() + ": " + ar[j];
+                            label1.Text = label1.Text + "Event_Param" + (j - 1).ToString() + ": " + details[j];
                     }
                 }
             }
@@ -294,22 +293,21 @@ namespace WindowsFormsApplication1
             {
                 // Mirrors the event branch above, using re_details and the "Reward_Param" prefix.
                 i = comboBox2.SelectedIndex;
-                ArrayList ar = new ArrayList();
                 if (comboBox2.SelectedIndex != -1)
                 {
                     // This clears the event box so only one selection is active. The nested
                     // handler call this raises only blanks the label.
                     comboBox1.SelectedIndex = -1;
-                    ar = (ArrayList)re_details[i];
+                    ArrayList details = (ArrayList)re_details[i];
                     // Entries with only a name and an explanation print no parameter lines at all.
-                    for (int j = 0; j < ar.Count; j++)
+                    for (int j = 0; j < details.Count; j++)
                     {
                         if (j == 0)
-                            label1.Text = label1.Text+"Reward Type Name: "+ar[0];
+                            label1.Text = label1.Text+"Reward Type Name: "+details[0];
                         else if (j == 1)
-                            label1.Text = label1.Text + ("Explanation: ")+ar[j];
+                            label1.Text = label1.Text + "Explanation: "+details[j];
                         else if (j > 1)
-                            label1.Text = label1.Text + "Reward_Param" + (j - 1).ToString() + ": " + ar[j];
+                            label1.Text = label1.Text + "Reward_Param" + (j - 1).ToString() + ": " + details[j];
                     }
                 }
             }
