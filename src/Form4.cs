@@ -29,16 +29,16 @@ namespace WindowsFormsApplication1
 
             // This collects only the root nodes' text, because GetNodeCount(false) leaves out
             // children.
-            ArrayList ar = new ArrayList();
+            ArrayList event_names = new ArrayList();
             for (int i = 0; i < form1.treeView1.GetNodeCount(false); i++)
-                ar.Add(form1.treeView1.Nodes[i].Text);
+                event_names.Add(form1.treeView1.Nodes[i].Text);
 
             // The mode test compares against the exact text "Flags", so changing the title string
             // in Form1 changes which list appears.
             if (this.Text != "Flags")
             {
                 listBox1.Items.Clear();
-                listBox1.DataSource = ar;
+                listBox1.DataSource = event_names;
             }
             else
             {
@@ -125,27 +125,27 @@ namespace WindowsFormsApplication1
             // An empty selection leaves the tree unchanged in prerequisite mode too.
             if (this.Text != "Flags" && listBox1.SelectedItem != null)
             {
-                string s = string.Empty;
+                string prereqs = string.Empty;
                 // Several prerequisites are joined with a trailing space after each. For example,
                 // picking A and B gives "A B ".
                 if (listBox1.SelectedItems.Count > 1)
                 {
                     for (int i = 0; i < listBox1.SelectedItems.Count; i++)
-                        s = s + listBox1.SelectedItems[i].ToString() + " ";
+                        prereqs = prereqs + listBox1.SelectedItems[i].ToString() + " ";
                 }
                 else
-                    s = listBox1.SelectedItem.ToString();
+                    prereqs = listBox1.SelectedItem.ToString();
                 // On a root node, the selection is added as a new Prereq child. On any deeper
                 // node, that node's text is overwritten instead.
                 if (form1.selectedNode.Level == 0)
                 {
-                    TreeNode new_node = form1.selectedNode.Nodes.Add(s);
+                    TreeNode new_node = form1.selectedNode.Nodes.Add(prereqs);
                     new_node.ToolTipText = "Prereq";
                     new_node.ContextMenuStrip = form1.prereq_branch_menu;
                     new_node.SelectedImageIndex = 3;
                 }
                 else
-                    form1.selectedNode.Text = s;
+                    form1.selectedNode.Text = prereqs;
             }
             else if (this.Text == "Flags")
             {
